@@ -87,18 +87,19 @@ namespace wintail.Tests
         public void AboutNamesTheProgramAndVersionAndClosesWithOk()
         {
             Form about = null;
+            string labels = null;
             using (Form1 form = Ui.Start())
             {
                 Ui.ClickAndAnswer(form, "aboutWintailToolStripMenuItem", dialog =>
                 {
                     about = dialog;
-                    Assert.Contains("Wintail", String.Join(" ", Ui.Controls<Label>(dialog).Select(label => label.Text)));
-                    Assert.Contains(typeof(Form1).Assembly.GetName().Version.ToString(), String.Join(" ", Ui.Controls<Label>(dialog).Select(label => label.Text)));
+                    labels = String.Join(" ", Ui.Controls<Label>(dialog).Select(label => label.Text));
                     Ui.ClickButton(dialog, "&OK");
                 });
-                Assert.NotNull(about);
-                Assert.False(about.Visible);
             }
+            Assert.Contains("Wintail", labels);
+            Assert.Contains(typeof(Form1).Assembly.GetName().Version.ToString(), labels);
+            Assert.False(about.Visible);
         }
 
         [Fact]
