@@ -122,6 +122,13 @@ namespace wintail.Tests
                 Assert.Equal(new Size(640, 480), next.Size);
                 Assert.True(Screen.PrimaryScreen.WorkingArea.IntersectsWith(next.DesktopBounds));
             }
+            // With no saved place at all, the window opens at the default bounds, not shrunk.
+            Type settings = typeof(Form1).Assembly.GetType("wintail.Properties.Settings");
+            settings.GetProperty("position").SetValue(settings.GetProperty("Default").GetValue(null), Rectangle.Empty);
+            using (Form1 next = Ui.Start())
+            {
+                Assert.True(next.ClientSize.Width >= 892 && next.ClientSize.Height >= 683);
+            }
         }
     }
 }
